@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Reflection;
 using Alien.ClassLibrary;
 using OposLineDisplay_1_11_Lib;
-using BioneFPAPILib;
 
 namespace PosIO
 {
