@@ -1,5 +1,8 @@
 using System;
+using System.Threading;
+using System.Threading.Tasks;
 using PosIO;
+using Stubs;
 using Xunit;
 
 namespace PosIO.Tests
@@ -17,6 +20,30 @@ namespace PosIO.Tests
         {
             ICardReader reader = (ICardReader)Activator.CreateInstance(readerClass);
             Assert.Equal(cardNo, reader.GetCardNo(track));
+        }
+
+        [Fact]
+        public void CardReaderReadsTheSwipeOnTheConfiguredPort()
+        {
+            FactoryTests.WriteConfig("CardReader", "TW5500");
+            ICardReader reader = PosIOFactory.GetCardReader();
+            using (var device = new VirtualSerialDevice("COM2"))
+            {
+                Task swipe = Task.Run(() => { Thread.Sleep(500); device.Send(";6225880012345678?"); });
+                Assert.Equal("6225880012345678", reader.GetCardNo());
+                Assert.True(reader.IsSucceed);
+                swipe.Wait();
+            }
+        }
+
+        [Fact]
+        public void CardReaderWithNoDeviceFails()
+        {
+            FactoryTests.WriteConfig("CardReader", "TW5500");
+            ICardReader reader = PosIOFactory.GetCardReader();
+            Assert.Equal("", reader.GetCardNo());
+            Assert.False(reader.IsSucceed);
+            Assert.NotEqual("", reader.ErrorMessage);
         }
     }
 }
