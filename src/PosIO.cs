@@ -182,7 +182,7 @@ namespace PosIO
                 _SerialPort.Write(((char)0x1B).ToString() + 's' + '2');
                 _SerialPort.Write(((char)0x1B).ToString() + 'Q' + 'A' + _Amount + '\r');
 
-                _SerialPort.Write(((char)0x21).ToString() + 'M');
+                _SerialPort.Write(((char)0x02).ToString() + 'M');
 
             }
             catch (Exception ex)

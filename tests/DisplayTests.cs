@@ -11,7 +11,7 @@ namespace PosIO.Tests
         [InlineData(typeof(BOSHI_D808), "\x0C\x1Bs2\x1BQA12.50\r", "\x0C\x1Bs3\x1BQA20.00\r\x1Bs4\x1BQA7.50\r")]
         [InlineData(typeof(BS_D808), "\x1B@\x1Bs2\x1BQA12.50\r", "\x1B@\x1Bs3\x1BQA20.00\r\x1Bs4\x1BQA7.50\r\x02M")]
         [InlineData(typeof(PD1800), "\x0C\x1Bs2\x1BQAd12.50\r", "\x0C\x1Bs3\x1BQAd20.00\r\x1Bs4\x1BQAd7.50\r")]
-        [InlineData(typeof(PDVFD8C), "\x0C\x1Fs2\x1F_32\x1FP1\x1Bs2\x1BQA12.50\r!M",
+        [InlineData(typeof(PDVFD8C), "\x0C\x1Fs2\x1F_32\x1FP1\x1Bs2\x1BQA12.50\r\x02M",
             "\x0C\x1Fs2\x1F_32\x1Bs3\x1BQA20.00\r\x1Bs4\x1BQA7.50\r\x1FP1\x02M")]
         public void InitShowsAmountAndPayShowsPaidThenChange(Type displayClass, string init, string pay)
         {
