@@ -35,8 +35,8 @@ namespace PosIO
         }
 
         /// <summary>
-        /// Same sequence as Init, but with an ESC @ reset in place of the form feed and a trailing
-        /// STX M command after the change is written.
+        /// Same sequence as Init, for the paid amount and then the change, with a trailing STX M
+        /// command after the change is written.
         /// </summary>
         void IShow.Pay()
         {
