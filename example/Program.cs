@@ -6,7 +6,7 @@ using Alien.ClassLibrary;
 using PosIO;
 using Stubs;
 
-// Runs each job of PosIO on the stand-ins:
+// Runs the PosIO displays and card readers on the stand-ins:
 //   show CLASS AMOUNT PAID CHANGE | display TEXT | card TRACK
 class Program
 {
